@@ -623,7 +623,7 @@ public class gameloop : MonoBehaviour
 
         // The number of shares is stored locally and capped at 5. Each share reports 20 percent
         // more progress, so the fifth share reaches 100.
-        string _d = @global.readAESvalue("YOUR_ACHIEVEMENT_ID_offline");
+        string _d = @global.readAESvalue(GPGC.achievement_social_hero+"_offline");
 
         if (_d.Equals(string.Empty))
         {
@@ -643,10 +643,10 @@ public class gameloop : MonoBehaviour
         // locally either way, so it can be reported later.
         if(Social.localUser != null && Social.localUser.authenticated && !@global.special)
         {
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID", (int.Parse(_d) * 20), @global.callback);
+            Social.ReportProgress(GPGC.achievement_social_hero, (int.Parse(_d) * 20), @global.callback);
         }
 
-        @global.writeAESvalue("YOUR_ACHIEVEMENT_ID_offline", _d);
+        @global.writeAESvalue(GPGC.achievement_social_hero+"_offline", _d);
     }
 
     public void btnSkill_Slowing_Click()

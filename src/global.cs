@@ -1129,15 +1129,15 @@ public class global : MonoBehaviour {
 			// at 10 and reported as count times 10, so 10 such records reach 100 percent. It is
 			// saved locally even when the user is not signed in.
 			if ((score.Latest > score.Record)&&(score.Latest > 10)){
-				string offlinesc = readAESvalue("ACHIEVEMENT_ID_SCORE_offline");
+				string offlinesc = readAESvalue(GPGC.achievement_perseverance_is_the_key_to_success+"_offline");
 				if (offlinesc.Equals(string.Empty)) offlinesc = "0";
 
 				offlinesc = (int.Parse(offlinesc)+1).ToString();
 				
 				if (int.Parse(offlinesc)>10) offlinesc = "10";	//лимит
 				
-				if (Social.localUser != null && !special){ if (Social.localUser.authenticated){Social.ReportProgress("ACHIEVEMENT_ID_SCORE", int.Parse(offlinesc)*10, callback);}}
-				writeAESvalue("ACHIEVEMENT_ID_SCORE_offline",offlinesc);
+				if (Social.localUser != null && !special){ if (Social.localUser.authenticated){Social.ReportProgress(GPGC.achievement_perseverance_is_the_key_to_success, int.Parse(offlinesc)*10, callback);}}
+				writeAESvalue(GPGC.achievement_perseverance_is_the_key_to_success+"_offline",offlinesc);
 			}
 		}
 	}
@@ -1155,8 +1155,8 @@ public class global : MonoBehaviour {
 			destroyBanner();
 		}
 
-		if (Social.localUser != null && !special){ if (Social.localUser.authenticated){Social.ReportProgress("ACHIEVEMENT_ID_PURCHASE", 100, callback);}}
-		writeAESvalue("ACHIEVEMENT_ID_PURCHASE_offline","100");
+		if (Social.localUser != null && !special){ if (Social.localUser.authenticated){Social.ReportProgress(GPGC.achievement_tycoon, 100, callback);}}
+		writeAESvalue(GPGC.achievement_tycoon+"_offline","100");
 	}
 	
 	public void onItemPurchased(PurchasableVirtualItem pvi, string payload) {}

@@ -300,7 +300,7 @@ public class menucam : MonoBehaviour {
 					}
 				}
 				if (!global.special) {
-				Social.ReportScore((long)_allPoints, "CgkIitCI0dIfEAIQCA", delegate (bool _insuccess) {
+				Social.ReportScore((long)_allPoints, GPGC.leaderboard_score, delegate (bool _insuccess) {
 				});
 				}
 				Social.ShowLeaderboardUI();
@@ -333,33 +333,33 @@ public class menucam : MonoBehaviour {
 			LvlUserPoints+=50;
 		}
 		if (!global.special) {
-		Social.ReportProgress ("CgkIitCI0dIfEAIQAw", LvlUserPoints, global.callback);
+		Social.ReportProgress (GPGC.achievement_ready_to_battle, LvlUserPoints, global.callback);
 		}
 		string _tmp = string.Empty;
-		_tmp = global.readAESvalue ("CgkIitCI0dIfEAIQBA_offline");
+		_tmp = global.readAESvalue (GPGC.achievement_social_hero+"_offline");
 		if (!_tmp.Equals (string.Empty)) {
 			if (!global.special) {
 			// The stored counter is a number of shares, 0 to 5, so 20 percent each reaches 100 at
 			// five.
-			Social.ReportProgress ("CgkIitCI0dIfEAIQBA", int.Parse (_tmp) * 20, global.callback);
+			Social.ReportProgress (GPGC.achievement_social_hero, int.Parse (_tmp) * 20, global.callback);
 			}
 		}
-		_tmp = global.readAESvalue ("CgkIitCI0dIfEAIQBg_offline");
+		_tmp = global.readAESvalue (GPGC.achievement_perseverance_is_the_key_to_success+"_offline");
 		if (!_tmp.Equals (string.Empty)) {
 			if (!global.special) {
-			Social.ReportProgress ("CgkIitCI0dIfEAIQBg", int.Parse (_tmp) * 10, global.callback);
+			Social.ReportProgress (GPGC.achievement_perseverance_is_the_key_to_success, int.Parse (_tmp) * 10, global.callback);
 			}
 		}
-		_tmp = global.readAESvalue ("CgkIitCI0dIfEAIQBw_offline");
+		_tmp = global.readAESvalue (GPGC.achievement_thanks_mate+"_offline");
 		if (!_tmp.Equals (string.Empty)) {
 			if (!global.special) {
-			Social.ReportProgress ("CgkIitCI0dIfEAIQBw", int.Parse (_tmp) * 10, global.callback);
+			Social.ReportProgress (GPGC.achievement_thanks_mate, int.Parse (_tmp) * 10, global.callback);
 			}
 		}
-		_tmp = global.readAESvalue ("CgkIitCI0dIfEAIQBQ_offline");
+		_tmp = global.readAESvalue (GPGC.achievement_tycoon+"_offline");
 		if (!_tmp.Equals (string.Empty)) {
 			if (!global.special) {
-			Social.ReportProgress ("CgkIitCI0dIfEAIQBQ", 100, global.callback);
+			Social.ReportProgress (GPGC.achievement_tycoon, 100, global.callback);
 			}
 		}
 	}
@@ -389,7 +389,7 @@ public class menucam : MonoBehaviour {
 		}
 		// The share counter is raised and stored even when the user is offline, and
 		// updateAchievments reports it later.
-		string _tmp = global.readAESvalue ("CgkIitCI0dIfEAIQBA_offline");
+		string _tmp = global.readAESvalue (GPGC.achievement_social_hero+"_offline");
 		if (_tmp.Equals (string.Empty)) {
 			_tmp = "0";
 		}
@@ -401,11 +401,11 @@ public class menucam : MonoBehaviour {
 		if (Social.localUser != null) {
 			if (Social.localUser.authenticated) {
 				if (!global.special) {
-					Social.ReportProgress ("CgkIitCI0dIfEAIQBA", int.Parse (_tmp) * 20, delegate(bool _success) {
+					Social.ReportProgress (GPGC.achievement_social_hero, int.Parse (_tmp) * 20, delegate(bool _success) {
 					});
 				}
 			}			
 		}
-		global.writeAESvalue ("CgkIitCI0dIfEAIQBA_offline", _tmp);
+		global.writeAESvalue (GPGC.achievement_social_hero+"_offline", _tmp);
 	}
 }

@@ -247,7 +247,7 @@ private bool wndselectrocket;
 		GameObject.Find ("rocketcount").GetComponent<Text> ().text = "<color=#FFD800DC>" + curgamerocket + "</color>/" + allrockets;
 
 		// The score is reported only when a local user exists, is signed in, and special is false.
-		if ((Social.localUser != null) && @global.special==false) if (Social.localUser.authenticated) Social.ReportScore (totalgame, "LEADERBOARD_ID",new Action<bool>(@global.callback)); 
+		if ((Social.localUser != null) && @global.special==false) if (Social.localUser.authenticated) Social.ReportScore (totalgame, GPGC.leaderboard_score,new Action<bool>(@global.callback)); 
 
 		Resources.UnloadUnusedAssets ();
 		System.GC.Collect ();

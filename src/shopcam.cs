@@ -181,7 +181,7 @@ public class shopcam : MonoBehaviour
 				// Offline count of completed views, capped at 10 and reported as percent progress:
 				// 3 views give 30, 10 or more give 100. The count is saved whether or not the
 				// report ran. int.Parse throws on a non-numeric stored value.
-				string savedachivemnts = g_global.readAESvalue("YOUR_ACHIEVEMENT_ID_offline");
+				string savedachivemnts = g_global.readAESvalue(GPGC.achievement_thanks_mate+"_offline");
 
 				if (savedachivemnts.Equals(string.Empty)) savedachivemnts = "0";
 
@@ -193,9 +193,9 @@ public class shopcam : MonoBehaviour
 				// Progress is reported only for an authenticated local user and when
 				// g_global.special is false.
 				if (Social.localUser != null){
-					if (!g_global.special && Social.localUser.authenticated) Social.ReportProgress("YOUR_ACHIEVEMENT_ID",int.Parse(savedachivemnts)*10, g_global.callback);
+					if (!g_global.special && Social.localUser.authenticated) Social.ReportProgress(GPGC.achievement_thanks_mate,int.Parse(savedachivemnts)*10, g_global.callback);
 				}
-				g_global.writeAESvalue("YOUR_ACHIEVEMENT_ID_offline",savedachivemnts);
+				g_global.writeAESvalue(GPGC.achievement_thanks_mate+"_offline",savedachivemnts);
 
 			}
 		};
