@@ -123,9 +123,9 @@ namespace UnityEngine.UI
 	{
 		[field: SerializeField] public bool interactable { get; set; } = true;
 
-		// Clickable: active, enabled, interactable, and no CanvasGroup on it or above it (up to one that
+		// Interactable: active, enabled, interactable, and no CanvasGroup on it or above it (up to one that
 		// ignores parent groups) with interactable or blocksRaycasts off.
-		internal bool Clickable() {
+		public bool IsInteractable() {
 			if (!gameObject.activeInHierarchy || !enabled || !interactable) return false;
 			for (Transform t = transform; !ReferenceEquals(t, null); t = t.parent) {
 				bool stop = false;
@@ -150,7 +150,7 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get { return clicked; } set { clicked = value; } }
 
 		public virtual void OnPointerClick(PointerEventData eventData) {
-			if (Clickable()) clicked.Invoke();
+			if (IsInteractable()) clicked.Invoke();
 		}
 	}
 
@@ -190,7 +190,7 @@ namespace UnityEngine.UI
 
 		// A toggle in a group that is already on stays on.
 		public virtual void OnPointerClick(PointerEventData eventData) {
-			if (!Clickable()) return;
+			if (!IsInteractable()) return;
 			if (m_Group != null && m_IsOn) return;
 			isOn = !m_IsOn;
 		}
