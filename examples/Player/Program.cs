@@ -14,6 +14,8 @@ namespace Player
 			}
 			Scenes.Register();
 			Application.LoadLevel("menu");
+			// The first frame loads the menu, the second starts it, as Unity shows a scene only once it has started.
+			Host.Frame();
 			Host.Frame();
 			string line;
 			while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
