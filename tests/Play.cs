@@ -11,6 +11,9 @@ using UnityEngine.UI;
 
 static class Play
 {
+	// The tests expect the English texts whatever the machine's language is.
+	static Play() { Environment.SetEnvironmentVariable("LANGUAGE", "en_US.UTF-8"); }
+
 	// level_1 of the Player's layout: the taps that win it, and one that misses (see examples/Player/Scenes.cs).
 	public static string[] Win(int n = 1) { return new[] { "load level_" + n, "frames 28", "tap", "frames 89", "tap", "frames 200" }; }
 	public static string[] Miss(int n = 1) { return new[] { "load level_" + n, "frames 10", "tap", "frames 150" }; }
