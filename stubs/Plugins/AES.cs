@@ -18,18 +18,14 @@ namespace Common.Cryptography
 		static readonly Dictionary<string, Cipher> cache = new Dictionary<string, Cipher>();
 
 		public static string Encrypt(string plainText, string password, string salt, string iv) {
-			lock (cache) {
-				Cipher c = Get(password, salt, iv);
-				return Convert.ToBase64String(c.aes.EncryptCbc(Encoding.UTF8.GetBytes(plainText), c.iv));
-			}
+			Cipher c = Get(password, salt, iv);
+			return Convert.ToBase64String(c.aes.EncryptCbc(Encoding.UTF8.GetBytes(plainText), c.iv));
 		}
 
 		public static string Decrypt(string cipherText, string password, string salt, string iv) {
 			if (string.IsNullOrEmpty(cipherText)) return string.Empty;
-			lock (cache) {
-				Cipher c = Get(password, salt, iv);
-				return Encoding.UTF8.GetString(c.aes.DecryptCbc(Convert.FromBase64String(cipherText), c.iv));
-			}
+			Cipher c = Get(password, salt, iv);
+			return Encoding.UTF8.GetString(c.aes.DecryptCbc(Convert.FromBase64String(cipherText), c.iv));
 		}
 
 		static Cipher Get(string password, string salt, string iv) {
