@@ -16,7 +16,6 @@ namespace Player
 			string cmd = words[0];
 			string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
 			string echo = "> " + line.Trim() + ": ";
-			bool ranFrames = true;
 			string before = Scenes.Name(Application.loadedLevel);
 
 			switch (cmd) {
@@ -29,11 +28,9 @@ namespace Player
 			case "load":
 				Console.WriteLine(echo + "loading at the end of the next frame");
 				Application.LoadLevel(arg);
-				ranFrames = false;
 				break;
 			case "click":
 				Click(arg, echo);
-				ranFrames = false;
 				break;
 			case "tap":
 				GameObject screen = GameObject.Find("screen");
@@ -44,7 +41,6 @@ namespace Player
 					Console.WriteLine(echo + "tapped");
 					trigger.OnPointerDown(new PointerEventData(null));
 				}
-				ranFrames = false;
 				break;
 			case "key":
 				if (arg != "escape") { Console.WriteLine(echo + "only escape is known"); return; }
@@ -74,32 +70,27 @@ namespace Player
 			case "answer":
 				Console.WriteLine(echo + "pressing");
 				if (!NPBinding.UI.Press(arg)) Console.WriteLine("no open dialog has that button");
-				ranFrames = false;
 				break;
 			case "adclick":
 				Console.WriteLine(echo + "banner click reported");
 				Heyzap.HZBannerAd.ReportClick();
-				ranFrames = false;
 				break;
 			case "show":
 				Console.WriteLine(echo);
 				Show();
-				ranFrames = false;
 				break;
 			case "quit":
 				Console.WriteLine(echo + "quitting");
 				Application.Quit();
-				ranFrames = false;
 				break;
 			default:
 				Console.WriteLine(echo + "unknown command");
 				return;
 			}
 
-			if (ranFrames) {
-				string scene = Scenes.Name(Application.loadedLevel);
-				if (scene != before) Console.WriteLine("scene: " + scene);
-			}
+			// Only frames load scenes, so a changed scene is printed after the command that ran them.
+			string scene = Scenes.Name(Application.loadedLevel);
+			if (scene != before) Console.WriteLine("scene: " + scene);
 		}
 
 		static void Mouse(string what, Vector3 position) {
