@@ -230,7 +230,7 @@ namespace Player
 					ls.level = i + 1;
 					for (int a = 0; a < 3; a++) Go("lvlaward", b, -0.4f + 0.4f * a, -0.7f).AddComponent<SpriteRenderer>();
 					Go("diamond", b, 0.6f, 0.6f).AddComponent<SpriteRenderer>();
-					Mesh("diamondunlocktime", b, 0.6f, 0.3f);
+					Go("diamondunlocktime", b, 0.6f, 0.3f).AddComponent<SpriteRenderer>();
 					Mesh("bestscore", b, 0f, -1f);
 					Mesh("time", b, 0f, 0.8f);
 					Mesh("number", b, 0f, 0f);
