@@ -1166,7 +1166,7 @@ public class global : MonoBehaviour {
 	/// </summary>
 	public void onCurrencyBalanceChanged(VirtualCurrency virtualCurrency, int balance, int amountAdded) {
 		if (virtualCurrency.Equals(TTLG_StoreAsset.D_CURRENCY)){
-			AddMSG(String.Format(lang_received,amountAdded));
+			AddMSG(String.Format(amountAdded < 0 ? lang_spent : lang_received, Math.Abs(amountAdded)));
 			countof_currency = balance;
 
 			if (currentScreen == gScreen.Shop){

@@ -145,9 +145,11 @@ public class ShopTests
 		Text spent = Object.FindObjectsOfType<amounadded>().Single().GetComponentInChildren<Text>();
 		Assert.Equal("-2", spent.text);
 		Assert.Equal(new Color32(255, 110, 110, 255), (Color32)spent.color);
+		Assert.Contains(Object.FindObjectsOfType<onemsg>(), m => m.GetComponentInChildren<Text>().text == "You spent <color=#FF6E00FF>2</color> diamonds");
 
 		StoreInventory.GiveItem("diamond_currency_ID", 4);
 		Assert.Contains(Object.FindObjectsOfType<amounadded>(), a => a.GetComponentInChildren<Text>().text == "+4");
+		Assert.Contains(Object.FindObjectsOfType<onemsg>(), m => m.GetComponentInChildren<Text>().text == "You received <color=#FFCD00FF>4</color> diamond");
 		Play.Run("frames 30");
 		Assert.Empty(Object.FindObjectsOfType<amounadded>());
 	}
