@@ -525,16 +525,16 @@ public class gameloop : MonoBehaviour
             @global.AS_sfxs.Play();
         }
 
-        // This block calls End only if the level state is both Completed and something else. Since
-        // one state cannot be two values at once, the level is never ended here before the reload.
-        if (@global.currentLevel.State.Equals(Level.LevelState.Completed))
+        // A running or paused attempt is ended as not completed before the reload; a level already
+        // Completed or Ended is left as it is.
+        if (!@global.currentLevel.State.Equals(Level.LevelState.Completed))
         {
             if (@global.currentLevel.State.Equals(Level.LevelState.Running))
             {
-                @global.currentLevel.End(true);
+                @global.currentLevel.End(false);
             }
             else
-                if (@global.currentLevel.State.Equals(Level.LevelState.Ended) && @global.currentLevel.State.Equals(Level.LevelState.Running))
+                if (@global.currentLevel.State.Equals(Level.LevelState.Paused))
                 {
                     @global.currentLevel.End(false);
                 }

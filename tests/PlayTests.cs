@@ -75,6 +75,15 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void Repeat_after_a_pause_starts_the_next_attempt_clock_from_zero() {
+		Play.Fresh();
+		Play.Run("load level_1", "frames 28", "tap", "frames 100", "key escape", "click repeate", "frames 28", "tap", "frames 10");
+
+		Assert.Equal(Level.LevelState.Running, Play.Level(1, 1).State);
+		Assert.InRange(Play.Level(1, 1).GetPlayDurationMillis(), 0, 300);
+	}
+
+	[Fact]
 	public void After_a_win_next_opens_the_next_level_repeat_reloads_and_menu_leaves() {
 		Play.Fresh();
 		Play.Run(Play.Win(1));
