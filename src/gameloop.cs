@@ -410,13 +410,12 @@ public class gameloop : MonoBehaviour
             {
                 @global.gametime = @global.currentLevel.GetPlayDurationMillis();
 
-                int end_sec = System.TimeSpan.FromMilliseconds(@global.gametime).Seconds;
+                int end_sec = (int)System.TimeSpan.FromMilliseconds(@global.gametime).TotalSeconds;
                 // Integer division truncates before CeilToInt, so this shows hundredths. Example:
-                // 12,347 ms gives seconds 12 and 347/10 = 34, displayed as "12.34". Minutes are
-                // dropped, so 65 s shows as 5.
+                // 65,047 ms gives seconds 65 and 47/10 = 4, displayed as "65.04".
                 int end_msec = Mathf.CeilToInt(System.TimeSpan.FromMilliseconds(@global.gametime).Milliseconds / 10);
 
-                intext.text = "<color=#ffffffff>" + end_sec + "</color>." + end_msec + "";
+                intext.text = "<color=#ffffffff>" + end_sec + "</color>." + end_msec.ToString("00") + "";
             }
         }
 

@@ -116,10 +116,9 @@ public class lvlselector : MonoBehaviour {
             }
             if (cmp.name == "time") {
                 long msecs = curlvl.GetFastestDurationMillis();
-                // Only the seconds component is shown, so times of a minute or more wrap around.
-                // The integer division already truncates before CeilToInt. For example, 12345 ms
-                // displays as 12.34.
-                int secs = TimeSpan.FromMilliseconds(msecs).Seconds;
+                // The whole seconds are shown. The integer division already truncates before
+                // CeilToInt. For example, 65345 ms displays as 65.34.
+                int secs = (int)TimeSpan.FromMilliseconds(msecs).TotalSeconds;
                 int msecs1 = Mathf.CeilToInt(TimeSpan.FromMilliseconds(msecs).Milliseconds / 10);                
                 if (msecs > 0) {
                     cmp.text = "<color=#ffffffff>" + secs.ToString() + "</color>." + msecs1.ToString("00") + string.Empty;

@@ -84,6 +84,16 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void A_clock_over_a_minute_shows_its_whole_seconds_and_two_digit_hundredths() {
+		Play.Fresh();
+		Play.Run("load level_1", "frames 28", "tap", "frames 3004");
+		Assert.Equal("<color=#ffffffff>60</color>.06", Play.Text("value"));
+
+		Play.Run("frames 42", "tap", "frames 200", "load sellvl", "frames 2");
+		Assert.Matches(@"^<color=#ffffffff>6\d</color>\.\d\d$", Play.Get<Transform>("lvl_1").FindChild("time").GetComponent<TextMesh>().text);
+	}
+
+	[Fact]
 	public void After_a_win_next_opens_the_next_level_repeat_reloads_and_menu_leaves() {
 		Play.Fresh();
 		Play.Run(Play.Win(1));
