@@ -67,9 +67,9 @@ public class motion_aroundobj : MonoBehaviour {
 		}
 		Gizmos.color = Color.white;
 		apos = global.get_vd (beginangle, radius);
-		// In the editor the object is snapped onto the circle at beginangle, so edits to angle or
-		// radius show at once.
-		if ((apos.x+aroundobject.position.x!=transform.position.x)||(apos.y+aroundobject.position.y!=transform.position.y)) {
+		// Outside play mode the object is snapped onto the circle at beginangle, so edits to angle
+		// or radius show at once; in play mode it keeps circling.
+		if (!Application.isPlaying && ((apos.x+aroundobject.position.x!=transform.position.x)||(apos.y+aroundobject.position.y!=transform.position.y))) {
 			transform.position = new Vector3(apos.x+aroundobject.position.x,apos.y+aroundobject.position.y,transform.position.z);		
 		}
 		Vector3 _p0t, _p1t, _m, _n, _p;

@@ -123,8 +123,8 @@ public class motion_bypoints : MonoBehaviour {
 			return;
 		}
 
-		// Keeps the object snapped to points[0] in the editor, keeping its own z.
-		if (transform.position.x != points[0].position.x || transform.position.y != points[0].position.y) {
+		// Keeps the object snapped to points[0] outside play mode, keeping its own z.
+		if (!Application.isPlaying && (transform.position.x != points[0].position.x || transform.position.y != points[0].position.y)) {
 			transform.position = new Vector3(points[0].position.x, points[0].position.y, transform.position.z);
 		}
 

@@ -42,6 +42,9 @@ namespace UnityEngine
 
 		public static string version { get { return "1.0"; } }
 
+		// The Player always plays; there is no edit mode.
+		public static bool isPlaying { get { return true; } }
+
 		// From the process's language: ru, uk and be are kept, everything else is English.
 		public static SystemLanguage systemLanguage {
 			get {
