@@ -44,8 +44,8 @@ using UnityEngine;
 		public Vector2 get_vd(int angl, float length)
 		{
 			Vector2 pcenv = Vector2.zero;
-			// Wraps into 0..358, so 359 maps to 0. 0.017453292 is pi/180.
-			angl = (int)Mathf.Repeat(angl, 359);
+			// Wraps into 0..359. 0.017453292 is pi/180.
+			angl = (int)Mathf.Repeat(angl, 360);
 	    	pcenv.x = Mathf.Cos(angl * 0.017453292f)*length;
 	    	pcenv.y = Mathf.Sin(angl * 0.017453292f)*length;
 			return pcenv;
@@ -122,7 +122,7 @@ using UnityEngine;
 			}
 			
 			// 24 diameters every 15 degrees, turned with the object's z rotation.
-			angle = Mathf.Repeat(transform.eulerAngles.z, 359);
+			angle = Mathf.Repeat(transform.eulerAngles.z, 360);
 			for(int i = 0; i < 360; i += 15)
 			{
 				x = Mathf.Cos(Mathf.Deg2Rad * ((angle + 180) - i)) * radius + transform.position.x;

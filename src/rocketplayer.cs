@@ -94,8 +94,8 @@ public class rocketplayer : MonoBehaviour {
 		transform.position = @global.player_startposition;
 		transform.eulerAngles = @global.player_startrotation;
 		
-		// Repeat wraps the angle into 0..359 before it becomes a velocity vector of length speed.
-		direction = @global.get_vd(Mathf.Repeat(transform.eulerAngles.z,359f),speed);
+		// Repeat wraps the angle into 0..360 before it becomes a velocity vector of length speed.
+		direction = @global.get_vd(Mathf.Repeat(transform.eulerAngles.z,360f),speed);
 
 		// Определяем якорь
 		GameObject go = GameObject.Find("startorbit");
@@ -181,7 +181,7 @@ public class rocketplayer : MonoBehaviour {
 				// Only the Sniper type speeds up after release, and it is set back to 3.5 when it
 				// catches the next orbit.
 				if(typeofrocket == RocketType.Sniper) speed = 4.7f; // скорость корабля после отрыва от орбиты
-				direction = @global.get_vd(Mathf.Repeat(transform.eulerAngles.z, 359f), speed);
+				direction = @global.get_vd(Mathf.Repeat(transform.eulerAngles.z, 360f), speed);
 				gameloop.tapped = false;
 			} else {
 				// анимация изменения радиуса орбиты при расширении вращения якоря
@@ -390,7 +390,7 @@ public class rocketplayer : MonoBehaviour {
 		if(other.tag.Equals("anchor") && (gameloop.anchor == null) && lastAnchorID == 0) {
 			// расчитываем точку, в которой корабль "коснулся" окружности вращения вокруг якоря
 			crossPoint = @global.LineIntersectionPoint(transform.position, (Vector2)transform.position + (direction * 5f),
-			                                 (Vector2)other.transform.position, (Vector2)other.transform.position + @global.get_vd(Mathf.Repeat(transform.eulerAngles.z - 90f,359f),5f));
+			                                 (Vector2)other.transform.position, (Vector2)other.transform.position + @global.get_vd(Mathf.Repeat(transform.eulerAngles.z - 90f,360f),5f));
 			Debug.DrawLine(new Vector2(crossPoint.x + 0.1f,crossPoint.y), new Vector2(crossPoint.x - 0.1f,crossPoint.y));
 			Debug.DrawLine(new Vector2(crossPoint.x,crossPoint.y + 0.1f), new Vector2(crossPoint.x,crossPoint.y - 0.1f));
 			

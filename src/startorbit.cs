@@ -29,11 +29,11 @@ public class startorbit: MonoBehaviour
 	void Awake(){
 		g_global = GameObject.Find("global").GetComponent<global>();
 		radius = this.GetComponent<CircleCollider2D>().radius;
-		// Mathf.Repeat wraps the z angle into [0, 359), so 370 becomes 11.
-		g_global.cam_startangle = Mathf.Repeat(this.transform.rotation.eulerAngles.z, 359f);
+		// Mathf.Repeat wraps the z angle into [0, 360), so 370 becomes 10.
+		g_global.cam_startangle = Mathf.Repeat(this.transform.rotation.eulerAngles.z, 360f);
 		g_global.cam_startposition = this.transform.position;
 
-		float cang = Mathf.Repeat(this.transform.eulerAngles.z, 359f);
+		float cang = Mathf.Repeat(this.transform.eulerAngles.z, 360f);
 
 		float suckerObjX;
 		float suckerObjY;
@@ -102,7 +102,7 @@ public class startorbit: MonoBehaviour
 
 
 		Gizmos.color = Color.green;
-		angle = Mathf.Repeat(this.transform.eulerAngles.z, 359f);
+		angle = Mathf.Repeat(this.transform.eulerAngles.z, 360f);
 
 		x = Mathf.Cos(Mathf.Deg2Rad * (angle+180)) * radius + this.transform.position.x;
 		y = Mathf.Sin(Mathf.Deg2Rad * (angle+180)) * radius + this.transform.position.y;
