@@ -444,7 +444,7 @@ namespace ExifLibrary
 		/// <summary>
 		/// Strobe return light detected.
 		/// </summary>
-		StrobeReturnLightDetected		= 0x0002,
+		StrobeReturnLightDetected		= 0x0006,
 		/// <summary>
 		/// Flash fired.
 		/// </summary>
@@ -518,7 +518,7 @@ namespace ExifLibrary
 		/// <summary>
 		/// Uncalibrated.
 		/// </summary>
-		Uncalibrated = 0x0FFF
+		Uncalibrated = 0xFFFF
 	}
 	
 	/// <summary>
