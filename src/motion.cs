@@ -17,8 +17,8 @@ public class motion : MonoBehaviour {
 	private float delay = -1f;
 	void Start () {
 		global = GameObject.Find ("global").GetComponent<global>();
-		// Each point needs a matching delay entry and at least two points; on failure nexttarget
-		// stays null and FixedUpdate will throw.
+		// Each point needs a matching delay entry and at least two points; otherwise setup stops
+		// and FixedUpdate does nothing.
 		if (points.Length < 2 || points.Length!=pointsdelay.Length){
 			Debug.LogError ("Array count error in motion.cs!");
 			return;
@@ -28,6 +28,9 @@ public class motion : MonoBehaviour {
 		nextragetid = 1;
 	}
 	void FixedUpdate () {
+		if (points.Length < 2 || points.Length!=pointsdelay.Length){
+			return;
+		}
 		// Exact equality works because MoveTowards lands on the target once it is within one step.
 		if (transform.position != nexttarget.position) {
 			transform.position = Vector3.MoveTowards (transform.position, nexttarget.position, motionspeed * Time.fixedDeltaTime);
