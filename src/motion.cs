@@ -12,7 +12,7 @@ public class motion : MonoBehaviour {
 	public float motionspeed;
 
 	private Transform nexttarget;
-	private int nextragetid;
+	private int nexttargetid;
 	private int motiondirection = 1;
 	private float delay = -1f;
 	void Start () {
@@ -25,7 +25,7 @@ public class motion : MonoBehaviour {
 		}
 		transform.position = points [0].position;
 		nexttarget = points [1];
-		nextragetid = 1;
+		nexttargetid = 1;
 	}
 	void FixedUpdate () {
 		if (points.Length < 2 || points.Length!=pointsdelay.Length){
@@ -36,32 +36,32 @@ public class motion : MonoBehaviour {
 			transform.position = Vector3.MoveTowards (transform.position, nexttarget.position, motionspeed * Time.fixedDeltaTime);
 		} else if (delay < 0){
 			// Zero or negative delays leave on the next physics step.
-			if (pointsdelay[nextragetid] <= 0){
+			if (pointsdelay[nexttargetid] <= 0){
 				delay = Time.fixedTime;
 			}else{
-				delay = Time.fixedTime + pointsdelay[nextragetid];
+				delay = Time.fixedTime + pointsdelay[nexttargetid];
 			}
 		}else{
 			if (Time.fixedTime>=delay){
 				// With joinends the path runs 0, 1, ... last, 0; motiondirection stays 1 here.
 				if (joinends) {
-					if (nextragetid>=points.Length-1){
-						nextragetid = 0;
+					if (nexttargetid>=points.Length-1){
+						nexttargetid = 0;
 					}else{
-						nextragetid+=motiondirection;
+						nexttargetid+=motiondirection;
 					}
 				} else {
 					// Without joinends the direction flips at either end, giving 0, 1, 2, 1, 0, 1
 					// for three points.
-					if (nextragetid>=points.Length-1) {
+					if (nexttargetid>=points.Length-1) {
 						motiondirection = motiondirection * -1;
 					}
-					if (nextragetid<=0) {
+					if (nexttargetid<=0) {
 						motiondirection = motiondirection * -1;
 					}
-					nextragetid+=motiondirection;
+					nexttargetid+=motiondirection;
 				}
-				nexttarget = points[nextragetid];
+				nexttarget = points[nexttargetid];
 				delay=-1f;
 			}
 		}
@@ -69,56 +69,56 @@ public class motion : MonoBehaviour {
 	void OnDrawGizmos() {
 		global = GameObject.Find ("global").GetComponent<global>();
 		Gizmos.color = Color.white;
-		Vector3 _p0t, _p1t, _mp, _m, _n;
+		Vector3 pstart, pend, smid, sdir, arrowtop;
 		if (points.Length < 2 || points.Length!=pointsdelay.Length){
 			Debug.LogError ("Array count error in motion.cs!");
 			return;
 		}
-		Transform _f = null;
-		Transform _pt = null;
-		for (int _i = 0; _i < points.Length; _i++) {
-			if (_i <= 0){
-				_f = points[_i];
-				_pt = points[_i];
+		Transform ptr1 = null;
+		Transform ptr2 = null;
+		for (int index = 0; index < points.Length; index++) {
+			if (index <= 0){
+				ptr1 = points[index];
+				ptr2 = points[index];
 			}else{
 				// Points are drawn at z = 1 so only their x and y positions matter.
-				_p0t = new Vector3(_pt.position.x, (_pt.position.y), 1);
-				_p1t = new Vector3(points[_i].position.x, points[_i].position.y, 1);
-				Gizmos.DrawLine(_p0t, _p1t);
-				_pt = points[_i];
-				_mp = (_p1t + _p0t)/2;
-				_m = (_p1t-_p0t);
-				_m.Normalize();
-				_n = _mp + _m*0.2f;
+				pstart = new Vector3(ptr2.position.x, (ptr2.position.y), 1);
+				pend = new Vector3(points[index].position.x, points[index].position.y, 1);
+				Gizmos.DrawLine(pstart, pend);
+				ptr2 = points[index];
+				smid = (pend + pstart)/2;
+				sdir = (pend-pstart);
+				sdir.Normalize();
+				arrowtop = smid + sdir*0.2f;
 				// Atan of y/x only covers -90 to 90 degrees; adding and subtracting 90 puts the
 				// two back corners on either side of the segment, so the arrowhead shape is the
 				// same for either direction.
-				float _hx3 = (Mathf.Atan(_m.y/_m.x) * Mathf.Rad2Deg)+90;
-				Vector3 _n2 = _mp - _m*0.2f + (Vector3)global.get_vd(_hx3,0.15f);
-				_hx3 = (Mathf.Atan(_m.y/_m.x) * Mathf.Rad2Deg)-90;
-				Vector3 _n3 = _mp - _m*0.2f + (Vector3)global.get_vd(_hx3,0.15f);
-				Gizmos.DrawLine(_n,_n2);
-				Gizmos.DrawLine(_n,_n3);
-				Gizmos.DrawLine(_n2,_n3);					
+				float alfa = (Mathf.Atan(sdir.y/sdir.x) * Mathf.Rad2Deg)+90;
+				Vector3 arrowright = smid - sdir*0.2f + (Vector3)global.get_vd(alfa,0.15f);
+				alfa = (Mathf.Atan(sdir.y/sdir.x) * Mathf.Rad2Deg)-90;
+				Vector3 arrowleft = smid - sdir*0.2f + (Vector3)global.get_vd(alfa,0.15f);
+				Gizmos.DrawLine(arrowtop,arrowright);
+				Gizmos.DrawLine(arrowtop,arrowleft);
+				Gizmos.DrawLine(arrowright,arrowleft);					
 			}
 		}
 		// The closing segment from the last point back to the first is drawn only when the path
 		// loops.
 		if (joinends) {
-			_p0t = new Vector3(_pt.position.x, (_pt.position.y), 1);
-			_p1t = new Vector3(_f.position.x, _f.position.y, 1);
-			Gizmos.DrawLine(_p0t, _p1t);
-			_mp = (_p1t + _p0t)/2;
-			_m = (_p1t-_p0t);
-			_m.Normalize();
-			_n = _mp + _m*0.2f;
-			float _hx3 = (Mathf.Atan(_m.y/_m.x) * Mathf.Rad2Deg)+90;
-			Vector3 _n2 = _mp - _m*0.2f + (Vector3)global.get_vd(_hx3,0.15f);
-			_hx3 = (Mathf.Atan(_m.y/_m.x) * Mathf.Rad2Deg)-90;
-			Vector3 _n3 = _mp - _m*0.2f + (Vector3)global.get_vd(_hx3,0.15f);
-			Gizmos.DrawLine(_n,_n2);
-			Gizmos.DrawLine(_n,_n3);
-			Gizmos.DrawLine(_n2,_n3);					
+			pstart = new Vector3(ptr2.position.x, (ptr2.position.y), 1);
+			pend = new Vector3(ptr1.position.x, ptr1.position.y, 1);
+			Gizmos.DrawLine(pstart, pend);
+			smid = (pend + pstart)/2;
+			sdir = (pend-pstart);
+			sdir.Normalize();
+			arrowtop = smid + sdir*0.2f;
+			float alfa = (Mathf.Atan(sdir.y/sdir.x) * Mathf.Rad2Deg)+90;
+			Vector3 arrowright = smid - sdir*0.2f + (Vector3)global.get_vd(alfa,0.15f);
+			alfa = (Mathf.Atan(sdir.y/sdir.x) * Mathf.Rad2Deg)-90;
+			Vector3 arrowleft = smid - sdir*0.2f + (Vector3)global.get_vd(alfa,0.15f);
+			Gizmos.DrawLine(arrowtop,arrowright);
+			Gizmos.DrawLine(arrowtop,arrowleft);
+			Gizmos.DrawLine(arrowright,arrowleft);					
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class motion_aroundobj : MonoBehaviour {
 		}
 		// When the centre object has a pointore, the circle centre stops following it while
 		// pore.attached is true.
-		pore = ((Component)aroundobject).GetComponent<pointore>();
+		pore = aroundobject.GetComponent<pointore>();
 		aroundpoint = aroundobject.position;
 		if (direction.Equals (SideRotation.CW)) {
 			cw=true;
@@ -53,11 +53,11 @@ public class motion_aroundobj : MonoBehaviour {
 		}
 		// speed is in units per second along the circle; speed 0.2 and radius 1 give about 11.5
 		// degrees per second. Radius 0 divides by zero.
-		float _mt = speed*Time.deltaTime*360/(2*Mathf.PI*radius);
+		float angle = speed*Time.deltaTime*360/(2*Mathf.PI*radius);
 		if (cw) {
-			transform.RotateAround (aroundpoint, Vector3.forward, -1*_mt);
+			transform.RotateAround (aroundpoint, Vector3.forward, -1*angle);
 		} else {
-			transform.RotateAround (aroundpoint, Vector3.forward, 1*_mt);
+			transform.RotateAround (aroundpoint, Vector3.forward, 1*angle);
 		}
 	}
 	void OnDrawGizmos() {
@@ -72,48 +72,48 @@ public class motion_aroundobj : MonoBehaviour {
 		if (!Application.isPlaying && ((apos.x+aroundobject.position.x!=transform.position.x)||(apos.y+aroundobject.position.y!=transform.position.y))) {
 			transform.position = new Vector3(apos.x+aroundobject.position.x,apos.y+aroundobject.position.y,transform.position.z);		
 		}
-		Vector3 _p0t, _p1t, _m, _n, _p;
-		int _p0x = 50;
-		float _a = 0f;
+		Vector3 pstart, pcircle, sdir, arrowtop, pend;
+		int segments = 50;
+		float angle = 0f;
 		float pt0_x = 0f;
 		float pt0_y = 0f;
-		float pt_x = 0f;
+		float pt_z = 0f;
 		float pt1_x = 0f;
 		float pt1_y = 0f;
-		for (int _i = 0; _i < _p0x+1; _i++) {
+		for (int i = 0; i < segments+1; i++) {
 			// Sin for x and Cos for y start the drawn circle at the top; 50 chords of 7.2 degrees
 			// each are drawn.
-			pt1_x = Mathf.Sin (Mathf.Deg2Rad *_a) * radius;
-			pt1_y = Mathf.Cos (Mathf.Deg2Rad *_a) * radius;
-			if (_i > 0) {
-				Gizmos.DrawLine (new Vector3 (aroundobject.position.x + pt0_x, aroundobject.position.y + pt0_y, pt_x),new Vector3 (aroundobject.position.x + pt1_x, aroundobject.position.y + pt1_y, pt_x));
+			pt1_x = Mathf.Sin (Mathf.Deg2Rad *angle) * radius;
+			pt1_y = Mathf.Cos (Mathf.Deg2Rad *angle) * radius;
+			if (i > 0) {
+				Gizmos.DrawLine (new Vector3 (aroundobject.position.x + pt0_x, aroundobject.position.y + pt0_y, pt_z),new Vector3 (aroundobject.position.x + pt1_x, aroundobject.position.y + pt1_y, pt_z));
 			}
 			pt0_x = pt1_x;
 			pt0_y = pt1_y;
-			_a += 360f / _p0x;
+			angle += 360f / segments;
 		}
 		// Direction arrows are drawn at four points of the circle only when the direction is
 		// fixed.
 		if (!direction.Equals(SideRotation.Random)) {
-			for (float _r=0;_r<360;_r+=90) {
-				_p1t = (Vector3)global.get_vd (_r, radius)+((Component)aroundobject).transform.position;
+			for (float arrowangle=0;arrowangle<360;arrowangle+=90) {
+				pcircle = (Vector3)global.get_vd (arrowangle, radius)+aroundobject.position;
 				if (direction.Equals (SideRotation.CW)) {
-					_p0t = _p1t+(Vector3)global.get_vd (_r+90, 1);
-					_p = _p1t+(Vector3)global.get_vd (_r-90, 1);
+					pstart = pcircle+(Vector3)global.get_vd (arrowangle+90, 1);
+					pend = pcircle+(Vector3)global.get_vd (arrowangle-90, 1);
 				} else {
-					_p0t = _p1t+(Vector3)global.get_vd (_r-90, 1);
-					_p = _p1t+(Vector3)global.get_vd (_r+90, 1);
+					pstart = pcircle+(Vector3)global.get_vd (arrowangle-90, 1);
+					pend = pcircle+(Vector3)global.get_vd (arrowangle+90, 1);
 				}
-				_m = (_p-_p0t);
-				_m.Normalize();
-				_n = _p1t + _m*0.2f;
-				float _hx4 = (Mathf.Atan(_m.y/_m.x) * Mathf.Rad2Deg)+90;
-				Vector3 _n2 = _p1t - _m*0.2f + (Vector3)global.get_vd(_hx4,0.15f);
-				_hx4 = (Mathf.Atan(_m.y/_m.x) * Mathf.Rad2Deg)-90;
-				Vector3 _n3 = _p1t - _m*0.2f + (Vector3)global.get_vd(_hx4,0.15f);
-				Gizmos.DrawLine(_n,_n2);
-				Gizmos.DrawLine(_n,_n3);
-				Gizmos.DrawLine(_n2,_n3);			
+				sdir = (pend-pstart);
+				sdir.Normalize();
+				arrowtop = pcircle + sdir*0.2f;
+				float alfa = (Mathf.Atan(sdir.y/sdir.x) * Mathf.Rad2Deg)+90;
+				Vector3 arrowright = pcircle - sdir*0.2f + (Vector3)global.get_vd(alfa,0.15f);
+				alfa = (Mathf.Atan(sdir.y/sdir.x) * Mathf.Rad2Deg)-90;
+				Vector3 arrowleft = pcircle - sdir*0.2f + (Vector3)global.get_vd(alfa,0.15f);
+				Gizmos.DrawLine(arrowtop,arrowright);
+				Gizmos.DrawLine(arrowtop,arrowleft);
+				Gizmos.DrawLine(arrowright,arrowleft);			
 			}
 		}
 	}

@@ -17,7 +17,7 @@ public class motion_bypoints : MonoBehaviour {
 	public float motionspeed;
 
 	Transform nexttarget;
-	int nextragetid;
+	int nexttargetid;
 	int motiondirection = 1;
 	float delay = -1;
 
@@ -35,7 +35,7 @@ public class motion_bypoints : MonoBehaviour {
 
 		transform.position = points[0].position;
 		nexttarget = points[1];
-		nextragetid = 1;
+		nexttargetid = 1;
 	}
 
 	void FixedUpdate() {
@@ -56,12 +56,12 @@ public class motion_bypoints : MonoBehaviour {
 			if(delay < 0) {
 
 				// Zero or negative delay means leave on the next fixed step.
-				if(pointsdelay[nextragetid] <= 0) {
+				if(pointsdelay[nexttargetid] <= 0) {
 					delay = Time.fixedTime;
 				}
 
 				else {
-					delay = Time.fixedTime + pointsdelay[nextragetid];
+					delay = Time.fixedTime + pointsdelay[nexttargetid];
 				}
 			}
 
@@ -71,12 +71,12 @@ public class motion_bypoints : MonoBehaviour {
 				// here.
 				if(joinends) {
 
-					if(nextragetid >= points.Length - 1) {
-						nextragetid = 0;
+					if(nexttargetid >= points.Length - 1) {
+						nexttargetid = 0;
 					}
 
 					else {
-						nextragetid = nextragetid + motiondirection;
+						nexttargetid = nexttargetid + motiondirection;
 					}
 				}
 
@@ -84,18 +84,18 @@ public class motion_bypoints : MonoBehaviour {
 
 					// Ping-pong: reverse at either end before stepping, so with 3 points the ids
 					// run 1,2,1,0,1,2.
-					if(nextragetid >= points.Length - 1) {
+					if(nexttargetid >= points.Length - 1) {
 						motiondirection = motiondirection * -1;
 					}
 					
-					if(nextragetid <= 0) {
+					if(nexttargetid <= 0) {
 						motiondirection = motiondirection * -1;
 					}
 					
-					nextragetid = nextragetid + motiondirection;
+					nexttargetid = nexttargetid + motiondirection;
 				}
 
-				nexttarget = points[nextragetid];
+				nexttarget = points[nexttargetid];
 				// Reset so the next arrival schedules a fresh pause.
 				delay = -1;
 			}
@@ -152,9 +152,9 @@ public class motion_bypoints : MonoBehaviour {
 				// Converts the segment angle to degrees and offsets 90 either side to place the
 				// arrow's back corners; Atan ignores the sign of x, so leftward segments get the
 				// same angle as rightward ones.
-				float alfa = 57.29578f * Mathf.Atan(sdir.y / sdir.x) + 90;
+				float alfa = Mathf.Rad2Deg * Mathf.Atan(sdir.y / sdir.x) + 90;
 				Vector3 arrowright = smid - sdir * 0.2f + (Vector3)global.get_vd(alfa, 0.15f);
-				alfa = 57.29578f * Mathf.Atan(sdir.y / sdir.x) - 90;
+				alfa = Mathf.Rad2Deg * Mathf.Atan(sdir.y / sdir.x) - 90;
 				Vector3 arrowleft = smid - sdir * 0.2f + (Vector3)global.get_vd(alfa, 0.15f);
 
 				Gizmos.DrawLine(arrowtop, arrowright);
@@ -175,9 +175,9 @@ public class motion_bypoints : MonoBehaviour {
 			sdir.Normalize();
 
 			Vector3 arrowtop = smid + sdir * 0.2f;
-			float alfa = 57.29578f * Mathf.Atan(sdir.y / sdir.x) + 90;
+			float alfa = Mathf.Rad2Deg * Mathf.Atan(sdir.y / sdir.x) + 90;
 			Vector3 arrowright = smid - sdir * 0.2f + (Vector3)global.get_vd(alfa, 0.15f);
-			alfa = 57.29578f * Mathf.Atan(sdir.y / sdir.x) - 90;
+			alfa = Mathf.Rad2Deg * Mathf.Atan(sdir.y / sdir.x) - 90;
 			Vector3 arrowleft = smid - sdir * 0.2f + (Vector3)global.get_vd(alfa, 0.15f);
 
 			Gizmos.DrawLine(arrowtop, arrowright);
