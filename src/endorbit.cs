@@ -44,10 +44,10 @@ using UnityEngine;
 		public Vector2 get_vd(int angl, float length)
 		{
 			Vector2 pcenv = Vector2.zero;
-			// Wraps into 0..359. 0.017453292 is pi/180.
+			// Wraps into 0..359.
 			angl = (int)Mathf.Repeat(angl, 360);
-	    	pcenv.x = Mathf.Cos(angl * 0.017453292f)*length;
-	    	pcenv.y = Mathf.Sin(angl * 0.017453292f)*length;
+	    	pcenv.x = Mathf.Cos(angl * Mathf.Deg2Rad)*length;
+	    	pcenv.y = Mathf.Sin(angl * Mathf.Deg2Rad)*length;
 			return pcenv;
 		}
 

@@ -35,13 +35,13 @@ public class startorbit: MonoBehaviour
 
 		float cang = Mathf.Repeat(this.transform.eulerAngles.z, 360f);
 
-		float suckerObjX;
-		float suckerObjY;
+		float playerX;
+		float playerY;
 
-		suckerObjX = Mathf.Cos(Mathf.Deg2Rad * cang) * (position * radius) + this.transform.position.x;
-		suckerObjY = Mathf.Sin(Mathf.Deg2Rad * cang) * (position * radius) + this.transform.position.y;
+		playerX = Mathf.Cos(Mathf.Deg2Rad * cang) * (position * radius) + this.transform.position.x;
+		playerY = Mathf.Sin(Mathf.Deg2Rad * cang) * (position * radius) + this.transform.position.y;
 
-		g_global.player_startposition = new Vector3(suckerObjX+g_global.get_vd((cang-90), 0).x,suckerObjY+g_global.get_vd((cang-90), 0).y, 0);
+		g_global.player_startposition = new Vector3(playerX+g_global.get_vd((cang-90), 0).x,playerY+g_global.get_vd((cang-90), 0).y, 0);
 		// Turned 90 degrees from the radial angle to follow the tangent, with the sign matching
 		// the travel direction.
 		if (direction == Direction.ClockWise){
@@ -126,26 +126,26 @@ public class startorbit: MonoBehaviour
 
 		Gizmos.DrawLine(new Vector3(x, y, z), new Vector3(x2t, y2t, z));
 
-		float xtest;
-		float ytest;
+		float xbarb;
+		float ybarb;
 	   if (direction == Direction.ClockWise){
-			xtest = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.x+g_global.get_vd((angle-90), 0.15f).x;
-			ytest = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.y+g_global.get_vd((angle-90), 0.15f).y;
+			xbarb = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.x+g_global.get_vd((angle-90), 0.15f).x;
+			ybarb = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.y+g_global.get_vd((angle-90), 0.15f).y;
 		}else{ 
-			xtest = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.x-g_global.get_vd((angle-90), 0.15f).x;
-			ytest = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.y-g_global.get_vd((angle-90), 0.15f).y;
+			xbarb = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.x-g_global.get_vd((angle-90), 0.15f).x;
+			ybarb = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius+0.1f) + this.transform.position.y-g_global.get_vd((angle-90), 0.15f).y;
 		}
 
-		Gizmos.DrawLine(new Vector3(xtest, ytest, z), new Vector3(x2t, y2t, z));
+		Gizmos.DrawLine(new Vector3(xbarb, ybarb, z), new Vector3(x2t, y2t, z));
 
 	   if (direction == Direction.ClockWise){
-			xtest = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.x+g_global.get_vd((angle-90), 0.15f).x;
-			ytest = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.y+g_global.get_vd((angle-90), 0.15f).y;
+			xbarb = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.x+g_global.get_vd((angle-90), 0.15f).x;
+			ybarb = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.y+g_global.get_vd((angle-90), 0.15f).y;
 		}else{ 
-			xtest = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.x-g_global.get_vd((angle-90), 0.15f).x;
-			ytest = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.y-g_global.get_vd((angle-90), 0.15f).y;
+			xbarb = Mathf.Cos(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.x-g_global.get_vd((angle-90), 0.15f).x;
+			ybarb = Mathf.Sin(Mathf.Deg2Rad * angle) * (position * radius-0.1f) + this.transform.position.y-g_global.get_vd((angle-90), 0.15f).y;
 		}
-		Gizmos.DrawLine(new Vector3(xtest, ytest, z), new Vector3(x2t, y2t, z));
+		Gizmos.DrawLine(new Vector3(xbarb, ybarb, z), new Vector3(x2t, y2t, z));
 
     }
     /// <summary>
