@@ -27,7 +27,7 @@ public class win : MonoBehaviour {
 	private GameObject wincaption_effect,winaward1_effect,winaward2_effect,winaward3_effect;
 	
 	private float wintime,scoreincreaser,scoreupdatetime;
-	private int i;
+	private int awards;
 	
 	void Awake() {
 		
@@ -103,8 +103,8 @@ public class win : MonoBehaviour {
 					
 				// The caption effect restarts 0.5 s later. Wintime is the base for the trophy
 				// delays of 1.2, 1.6 and 2 s.
-				timetoruneff = (float)Time.time + 0.5f;		
-				wintime = (float)Time.time;
+				timetoruneff = Time.time + 0.5f;		
+				wintime = Time.time;
 				
 				// Progress is 50 for each of the first two levels completed, giving 0, 50 or 100.
 				// It is reported when signed in, otherwise stored under the ID plus _offline. With
@@ -142,41 +142,41 @@ public class win : MonoBehaviour {
 			// A negative gamescore means the score is not yet computed. This block sets it, so
 			// with a result of zero or more it runs once per win.
 			if(global.gamescore<0f) {
-				float farsc = 0f;
-				// Trophies are counted in i, from 0 to 3: all stars, within the time limit, and
+				float tappoints = 0f;
+				// Trophies are counted in awards, from 0 to 3: all stars, within the time limit, and
 				// within the tap limit. Collecting every ore switches both limits to their
 				// _withores values. With no stars there are no trophies.
 				if(maincam.curscore>0) {
 					if(maincam.curscore == global.starscount) {
-						i++;
+						awards++;
 					}
 					if(maincam.ores.Count == global.orescount) {
 						if(global.gametime <= global.lvlendtime_withores) {	//Time fast award
-							i++;
+							awards++;
 						}
 					} else if(global.gametime <= global.lvlendtime) {
-						i++;
+						awards++;
 					}
 					if(maincam.ores.Count == global.orescount) {
 						if(global.tapcounter <= global.lvltaps_withores) {
-							i++;
+							awards++;
 						}
 					} else if (global.tapcounter <= global.lvltaps) {
-						i++;
+						awards++;
 					}
 				}
 				// Level scores are taken by position in Scores.Values: 0 is points, 1 is ore
 				// count, 2 is trophies. The world totals below also read index 2.
-				Soomla.Levelup.Score conscore = Enumerable.ElementAt(global.currentLevel.Scores.Values,2);
-				conscore.SetTempScore(i);
-                conscore.Reset(true);
+				Soomla.Levelup.Score awardscore = Enumerable.ElementAt(global.currentLevel.Scores.Values,2);
+				awardscore.SetTempScore(awards);
+                awardscore.Reset(true);
 				
-				float forcoefstars = 1;
-				float forcoefsctime = 0;
+				float timecoef = 1;
+				float starpoints = 0;
 				if(maincam.curscore>0) {
 					// Star points, for example 3 stars on level 2, season 1: 3 * (485 + 10 + 10) =
 					// 1515.
-					forcoefsctime = (maincam.curscore) * (485 + 5*maincam.level + 10*maincam.season);
+					starpoints = (maincam.curscore) * (485 + 5*maincam.level + 10*maincam.season);
 					// The time factor is 1 + (limit - gametime) / limit, with the gap clamped just
 					// inside ±limit and the result floored at 0.2. Limit 60 and time 30 give 1.5.
 					// Time 150 clamps the gap to -59.999, which is raised to 0.2.
@@ -184,25 +184,25 @@ public class win : MonoBehaviour {
 						float bnus_timerate = global.lvlendtime_withores - global.gametime;
 						if(System.Math.Abs(bnus_timerate)>global.lvlendtime_withores) {
 							if(bnus_timerate>0) {
-								bnus_timerate = global.lvlendtime_withores-((float)0.001);
+								bnus_timerate = global.lvlendtime_withores-0.001f;
 							} else {
-								bnus_timerate = -1*(global.lvlendtime_withores-((float)0.001));
+								bnus_timerate = -1*(global.lvlendtime_withores-0.001f);
 							}
 						}
-						forcoefstars += bnus_timerate / global.lvlendtime_withores;
+						timecoef += bnus_timerate / global.lvlendtime_withores;
 					} else {
 						float bnus_timerate = global.lvlendtime - global.gametime;
 						if(System.Math.Abs(bnus_timerate)>global.lvlendtime) {
 							if(bnus_timerate>0) {
-								bnus_timerate = global.lvlendtime-((float)0.001);
+								bnus_timerate = global.lvlendtime-0.001f;
 							} else {
-								bnus_timerate = -1*(global.lvlendtime-((float)0.001));
+								bnus_timerate = -1*(global.lvlendtime-0.001f);
 							}
 						}
-						forcoefstars += bnus_timerate / global.lvlendtime;
+						timecoef += bnus_timerate / global.lvlendtime;
 					}
-					if(forcoefstars<0.2f) {
-						forcoefstars = 0.2f;
+					if(timecoef<0.2f) {
+						timecoef = 0.2f;
 					}
 					
 					// The tap bonus is 500 plus 50 per tap under the limit, or 500 minus 50 per
@@ -211,45 +211,43 @@ public class win : MonoBehaviour {
 					float lmtbnus_coeftap = 500;
 					if(maincam.ores.Count == global.orescount) {
 						if(global.tapcounter<=global.lvltaps_withores) {
-							farsc += lmtbnus_coeftap + (global.lvltaps_withores-global.tapcounter) * 50;
+							tappoints += lmtbnus_coeftap + (global.lvltaps_withores-global.tapcounter) * 50;
 						} else {
 							if((global.tapcounter-global.lvltaps_withores)*50<lmtbnus_coeftap) {
-								farsc += lmtbnus_coeftap - (global.tapcounter-global.lvltaps_withores) * 50;
+								tappoints += lmtbnus_coeftap - (global.tapcounter-global.lvltaps_withores) * 50;
 							}
 						}
 					} else {
 						if(global.tapcounter<=global.lvltaps) {
-							farsc += lmtbnus_coeftap + (global.lvltaps-global.tapcounter) * 50;
+							tappoints += lmtbnus_coeftap + (global.lvltaps-global.tapcounter) * 50;
 						} else {
 							if((global.tapcounter-global.lvltaps)*50<lmtbnus_coeftap) {
-								farsc += lmtbnus_coeftap - (global.tapcounter-global.lvltaps) * 50;
+								tappoints += lmtbnus_coeftap - (global.tapcounter-global.lvltaps) * 50;
 							}
 						}
 					}
 					
 				} else {
-					farsc = 10;
+					tappoints = 10;
 				}
 				// With the numbers above: (650 + 1515 + 200 + 0) * 1.5 = 3547.5, rounded to 3548.
 				// With no stars the result is 10 + 100 * level + 500 * (season - 1).
-				global.gamescore = Mathf.Round((farsc+forcoefsctime+100*maincam.level+500*(maincam.season-1))*forcoefstars);
+				global.gamescore = Mathf.Round((tappoints+starpoints+100*maincam.level+500*(maincam.season-1))*timecoef);
 				Soomla.Levelup.Score partscore = Enumerable.ElementAt(global.currentLevel.Scores.Values,0);
 				partscore.SetTempScore(global.gamescore);
                 partscore.Reset(true);
 				
 				scoreincreaser = 0;
-				scoreupdatetime = (float)Time.time + 0.02f;
+				scoreupdatetime = Time.time + 0.02f;
 				
 				if(maincam.ores.Count>0) {
-					global.ttlg_level found_level = null;
-					
-					found_level = global.listoflevels.Find(delegate(global.ttlg_level obj) {return obj.level_id.Equals(global.currentLevel.ID);});
+					global.ttlg_level found_level = global.listoflevels.Find(delegate(global.ttlg_level obj) {return obj.level_id.Equals(global.currentLevel.ID);});
 					if(found_level!=null) {
 						found_level.loopforendore = found_level.loopforendore - 1;
 						
-						// Ticks / 10000 is the current time in milliseconds. Integer Random.Range
-						// excludes its upper bound, so this adds 1 to 11 hours.
-						found_level.timetounblockore = (System.DateTime.Now.Ticks / 10000) + (UnityEngine.Random.Range(1,12)*3600000);
+						// Ticks / TicksPerMillisecond is the current time in milliseconds. Integer
+						// Random.Range excludes its upper bound, so this adds 1 to 11 hours.
+						found_level.timetounblockore = (System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond) + (UnityEngine.Random.Range(1,12)*3600000);
 						
 						global.writeAESvalue("listoflevels",global.SerializeObject(global.listoflevels));
 					}
@@ -287,7 +285,7 @@ public class win : MonoBehaviour {
 						if(Time.time>=scoreupdatetime) {
 							scoreincreaser += global.gamescore / 40;
 							score.text = Mathf.Floor(scoreincreaser).ToString();					
-							scoreupdatetime = (float)Time.time + 0.02f;
+							scoreupdatetime = Time.time + 0.02f;
 						}
 					}
 				}
@@ -295,11 +293,11 @@ public class win : MonoBehaviour {
 			
 			// One trophy is centered and unrotated, and two sit at x -50 and 50. Three keep their
 			// scene positions.
-			if(i==1) {
+			if(awards==1) {
 				award1.transform.localPosition = new Vector3(0,award1.transform.localPosition.y,award1.transform.localPosition.z);
 				award1.transform.eulerAngles = Vector3.zero;
 			}
-			if(i==2) {
+			if(awards==2) {
 				award1.transform.localPosition = new Vector3(-50,award1.transform.localPosition.y,award1.transform.localPosition.z);
 				award2.transform.localPosition = new Vector3(50,award2.transform.localPosition.y,award2.transform.localPosition.z);
 			}
@@ -317,7 +315,7 @@ public class win : MonoBehaviour {
 
 			// Until the trophy has width, its animation is played. Once sized and stopped, it
 			// bursts particles, plays the sound and sets getaward so this happens once.
-			if(Time.time >= wintime + 1.2f && getaward1 == false && i>0) {
+			if(Time.time >= wintime + 1.2f && getaward1 == false && awards>0) {
 				if(((RectTransform)award1.transform).sizeDelta.x<=0) {
 					award1.GetComponent<Animation>().Play();
 				} else {
@@ -332,7 +330,7 @@ public class win : MonoBehaviour {
 					}
 				}
 			}
-			if(Time.time >= wintime + 1.6f && getaward2 == false && i>1) {
+			if(Time.time >= wintime + 1.6f && getaward2 == false && awards>1) {
 				if(((RectTransform)award2.transform).sizeDelta.x<=0) {
 					award2.GetComponent<Animation>().Play();
 				} else {
@@ -347,7 +345,7 @@ public class win : MonoBehaviour {
 					}
 				}
 			}
-			if(Time.time >= wintime + 2f && getaward3 == false && i>2) {
+			if(Time.time >= wintime + 2f && getaward3 == false && awards>2) {
 				if(((RectTransform)award3.transform).sizeDelta.x<=0) {
 					award3.GetComponent<Animation>().Play();
 				} else {
