@@ -394,76 +394,34 @@ public class global : MonoBehaviour {
 		worldStatic.AddScore(new Score(worldStatic.ID+"_starScore_ID", "StarScore", true));
 		worldDynamic.AddScore(new Score (worldDynamic.ID+"_starScore_ID", "StarScore", true));
 
-		World seasonstatic = worldStatic;
-		seasonstatic.BatchAddLevelsWithTemplates(14,null,new List<Score>(){scorePoint,scoreOre,scoreStar},new List<Mission>());
+		worldStatic.BatchAddLevelsWithTemplates(14,null,new List<Score>(){scorePoint,scoreOre,scoreStar},new List<Mission>());
 		
-		Level seasonStatic_level2 = (Level)seasonstatic.GetInnerWorldAt(1);
-		AddOreToLevel(seasonStatic_level2);
-		
-		Level seasonStatic_level3 = (Level)seasonstatic.GetInnerWorldAt(2);
-		AddOreToLevel(seasonStatic_level3);
-		
-		Level seasonStatic_level4 = (Level)seasonstatic.GetInnerWorldAt(3);
-		AddOreToLevel(seasonStatic_level4);
-		
-		Level seasonStatic_level5 = (Level)seasonstatic.GetInnerWorldAt(4);
-		AddOreToLevel(seasonStatic_level5);
-		
-		Level seasonStatic_level7 = (Level)seasonstatic.GetInnerWorldAt(6);
-		AddOreToLevel(seasonStatic_level7);
-		
-		Level seasonStatic_level8 = (Level)seasonstatic.GetInnerWorldAt(7);
-		AddOreToLevel(seasonStatic_level8);
-		
-		Level seasonStatic_level9 = (Level)seasonstatic.GetInnerWorldAt(8);
-		AddOreToLevel(seasonStatic_level9);
-		
-		Level seasonStatic_level10 = (Level)seasonstatic.GetInnerWorldAt(9);
-		AddOreToLevel(seasonStatic_level10);
-		
-		Level seasonStatic_level11 = (Level)seasonstatic.GetInnerWorldAt(10);
-		AddOreToLevel(seasonStatic_level11);
-		
-		Level seasonStatic_level13 = (Level)seasonstatic.GetInnerWorldAt(12);
-		AddOreToLevel(seasonStatic_level13);
-		
-		Level seasonStatic_level14 = (Level)seasonstatic.GetInnerWorldAt(13);
-		AddOreToLevel(seasonStatic_level14);
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(1));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(2));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(3));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(4));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(6));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(7));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(8));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(9));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(10));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(12));
+		AddOreToLevel((Level)worldStatic.GetInnerWorldAt(13));
 		
 		
 		
-		World seasondynamic = worldDynamic;
-		seasondynamic.BatchAddLevelsWithTemplates(14,null,new List<Score>(){scorePoint,scoreOre,scoreStar},new List<Mission>());
+		worldDynamic.BatchAddLevelsWithTemplates(14,null,new List<Score>(){scorePoint,scoreOre,scoreStar},new List<Mission>());
 		
-		Level seasonDynamic_level1 = (Level)seasondynamic.GetInnerWorldAt(0);
-		AddOreToLevel(seasonDynamic_level1);
-		
-		Level seasonDynamic_level3 = (Level)seasondynamic.GetInnerWorldAt(2);
-		AddOreToLevel(seasonDynamic_level3);
-		
-		Level seasonDynamic_level5 = (Level)seasondynamic.GetInnerWorldAt(4);
-		AddOreToLevel(seasonDynamic_level5);
-		
-		Level seasonDynamic_level6 = (Level)seasondynamic.GetInnerWorldAt(5);
-		AddOreToLevel(seasonDynamic_level6);
-		
-		Level seasonDynamic_level7 = (Level)seasondynamic.GetInnerWorldAt(6);
-		AddOreToLevel(seasonDynamic_level7);
-		
-		Level seasonDynamic_level9 = (Level)seasondynamic.GetInnerWorldAt(8);
-		AddOreToLevel(seasonDynamic_level9);
-		
-		Level seasonDynamic_level10 = (Level)seasondynamic.GetInnerWorldAt(9);
-		AddOreToLevel(seasonDynamic_level10);
-		
-		Level seasonDynamic_level11 = (Level)seasondynamic.GetInnerWorldAt(10);
-		AddOreToLevel(seasonDynamic_level11);
-		
-		Level seasonDynamic_level13 = (Level)seasondynamic.GetInnerWorldAt(12);
-		AddOreToLevel(seasonDynamic_level13);
-		
-		Level seasonDynamic_level14 = (Level)seasondynamic.GetInnerWorldAt(13);
-		AddOreToLevel(seasonDynamic_level14);
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(0));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(2));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(4));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(5));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(6));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(8));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(9));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(10));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(12));
+		AddOreToLevel((Level)worldDynamic.GetInnerWorldAt(13));
 		
 		
 		//создадим ворота открывания сезона:
@@ -496,8 +454,7 @@ public class global : MonoBehaviour {
 	/// </summary>
 	private void AddOreToLevel(Level orelvl){
 
-		ttlg_level lvloref = null;
-		lvloref = listoflevels.Find(obj => obj.level_id.Equals(orelvl.ID));
+		ttlg_level lvloref = listoflevels.Find(obj => obj.level_id.Equals(orelvl.ID));
 		if (lvloref != null) {
 			return;
 		}
@@ -941,13 +898,13 @@ public class global : MonoBehaviour {
 		//soomla local achievements
 		int lvlcompcounter = 0;
 		Level lvl11 = (Level)mainWorld.GetInnerWorldAt(0).GetInnerWorldAt(0);
-		Debug.Log("Achievment lvl 1: "+((World)lvl11).ID);
+		Debug.Log("Achievment lvl 1: "+lvl11.ID);
 		if (lvl11.IsCompleted()){
 			lvlcompcounter = lvlcompcounter + 1;
 			
 		}
 		Level lvl12 = (Level)mainWorld.GetInnerWorldAt(0).GetInnerWorldAt(1);
-		Debug.Log("Achievment lvl 2: "+((World)lvl12).ID);
+		Debug.Log("Achievment lvl 2: "+lvl12.ID);
 		if (lvl12.IsCompleted()){
 			lvlcompcounter = lvlcompcounter + 1;
 		}
