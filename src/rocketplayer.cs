@@ -194,11 +194,11 @@ public class rocketplayer : MonoBehaviour {
 						newvec = gameloop.anchor.position - transform.position;
 						newvec.Normalize();
 						float angle = Mathf.Atan2(newvec.y, newvec.x) * Mathf.Rad2Deg;
-						float _z = transform.position.z;
+						float oldz = transform.position.z;
 						transform.position = gameloop.anchor.position - (Vector3)@global.get_vd(angle, radius); // vector2
 						// Restore the original z, because get_vd gives a 2D vector that would set
 						// z to the anchor's z.
-						tmpvec3.Set(transform.position.x, transform.position.y, _z);
+						tmpvec3.Set(transform.position.x, transform.position.y, oldz);
 						transform.position = tmpvec3;
 					} else {
 						gameloop.newradius = false;
@@ -362,7 +362,6 @@ public class rocketplayer : MonoBehaviour {
 		
 		// добавление зеркального пересечения в режиме отражения
 		if(other.tag.Equals("border") && gameloop.reflect) {
-			cline cl = new cline();
 			drawborder db = other.GetComponentInParent<drawborder>();
 			
 			// получим координаты точек препятствия с которым корабль пересёкся
@@ -376,12 +375,12 @@ public class rocketplayer : MonoBehaviour {
 
 			// One entry per collider instance ID, so staying in contact with a wall never adds it
 			// twice.
-			cl = listofclines.Find(obj => obj.clID.Equals(other.GetInstanceID()));
+			cline cl = listofclines.Find(obj => obj.clID.Equals(other.GetInstanceID()));
 			if(cl == null) {
 				cl = new cline();
 				cl.clID = other.GetInstanceID();
-				cl.point1 = (Vector2)@global.borderBeginPoint;
-				cl.point2 = (Vector2)@global.borderEndPoint;
+				cl.point1 = @global.borderBeginPoint;
+				cl.point2 = @global.borderEndPoint;
 				listofclines.Add(cl);
 			}
 		}
@@ -390,7 +389,7 @@ public class rocketplayer : MonoBehaviour {
 		if(other.tag.Equals("anchor") && (gameloop.anchor == null) && lastAnchorID == 0) {
 			// расчитываем точку, в которой корабль "коснулся" окружности вращения вокруг якоря
 			crossPoint = @global.LineIntersectionPoint(transform.position, (Vector2)transform.position + (direction * 5f),
-			                                 (Vector2)other.transform.position, (Vector2)other.transform.position + @global.get_vd(Mathf.Repeat(transform.eulerAngles.z - 90f,360f),5f));
+			                                 other.transform.position, (Vector2)other.transform.position + @global.get_vd(Mathf.Repeat(transform.eulerAngles.z - 90f,360f),5f));
 			Debug.DrawLine(new Vector2(crossPoint.x + 0.1f,crossPoint.y), new Vector2(crossPoint.x - 0.1f,crossPoint.y));
 			Debug.DrawLine(new Vector2(crossPoint.x,crossPoint.y + 0.1f), new Vector2(crossPoint.x,crossPoint.y - 0.1f));
 			
@@ -400,7 +399,7 @@ public class rocketplayer : MonoBehaviour {
 			// the anchor centre lies.
 			gameloop.cw = @global.CW_Direction((Vector2)transform.position - (direction * 3f),
 			                                   (Vector2)transform.position + (direction * 3f),
-			                                   (Vector2)other.transform.position );
+			                                   other.transform.position );
 		}
 	}
 	
@@ -414,8 +413,7 @@ public class rocketplayer : MonoBehaviour {
 		// если находились в режиме отражения и пересекли объект отражения, тогда удалим данное препятствие
 		// из списка
 		if(other.tag.Equals("border") && gameloop.reflect) {
-			cline cl = new cline();
-			cl = listofclines.Find(obj => obj.clID.Equals(other.GetInstanceID()));
+			cline cl = listofclines.Find(obj => obj.clID.Equals(other.GetInstanceID()));
 			// Removing the wall on exit keeps the reflection search limited to walls the ship is
 			// touching.
 			if(cl != null) listofclines.Remove(cl);

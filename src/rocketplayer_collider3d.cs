@@ -1,12 +1,12 @@
 using UnityEngine;
 
 public class rocketplayer_collider3d : MonoBehaviour {
-	private rocketplayer rpGlobal;
+	private rocketplayer parentRocket;
 	private @global @global;
 	
 	void Awake() {
 		@global = GameObject.Find("global").GetComponent<@global>();
-		rpGlobal = GetComponentInParent<rocketplayer>();
+		parentRocket = GetComponentInParent<rocketplayer>();
 	}
 	
 	/**
@@ -20,12 +20,12 @@ public class rocketplayer_collider3d : MonoBehaviour {
 		if(other.tag == "core") {
 			// останавливаем замедление времени
 			Time.timeScale = 1f;
-			rpGlobal.direction.Normalize();
-			Physics.gravity = new Vector3(rpGlobal.direction.x,rpGlobal.direction.y,0f);
+			parentRocket.direction.Normalize();
+			Physics.gravity = new Vector3(parentRocket.direction.x,parentRocket.direction.y,0f);
 
 			@global.currentLevel.End(false);
 			
-			Instantiate(rpGlobal.explosion, transform.position, transform.rotation);
+			Instantiate(parentRocket.explosion, transform.position, transform.rotation);
 			
 			if(@global.sfx) {
 				@global.AS_sfxs.clip = @global.explosion;
