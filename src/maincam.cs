@@ -66,8 +66,7 @@ public class maincam : MonoBehaviour {
             this.global.currentLevel = (Level)this.global.mainWorld.GetInnerWorldAt(this.season - 1).GetInnerWorldAt(this.level - 1);
         }
         if (this.global.isdebug == false) {
-            global.ttlg_level tmpgitem = new global.ttlg_level();
-            tmpgitem = this.global.listoflevels.Find(
+            global.ttlg_level tmpgitem = this.global.listoflevels.Find(
                         delegate (global.ttlg_level obj) {
                             return obj.level_id.Equals(this.global.currentLevel.ID);
                         }
@@ -151,8 +150,6 @@ public class maincam : MonoBehaviour {
         transform.position = new Vector3(this.global.cam_startposition.x, this.global.cam_startposition.y, -10);
 
         this.camtarget = transform.position;
-        Vector3 v = transform.position;
-        transform.position = v;
 
         this.global.starscount = GameObject.FindGameObjectsWithTag("pointstar").Length;
         // These counts come from objects active after the disabling above, so the hidden ores are
@@ -175,8 +172,7 @@ public class maincam : MonoBehaviour {
         
         if (this.global.gamestarted == false) {
             if (Camera.main.orthographicSize != this.camZoomIn) {
-                float csz = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomIn, ref this.camszvelocity, 1.25f);
-                Camera.main.orthographicSize = csz;
+                Camera.main.orthographicSize = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomIn, ref this.camszvelocity, 1.25f);
             }
         } else {
 
@@ -216,18 +212,15 @@ public class maincam : MonoBehaviour {
                 }
 
                 if (a < (colrad * 4 - .1f)) {
-                    float csz = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomOut, ref this.camszvelocity, 0.85f);
-                    Camera.main.orthographicSize = csz;
+                    Camera.main.orthographicSize = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomOut, ref this.camszvelocity, 0.85f);
                 }
                 if (a > (colrad * 4 + 0.1f)) {
-                    float csz = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomIn, ref this.camszvelocity, 0.85f);
-                    Camera.main.orthographicSize = csz;
+                    Camera.main.orthographicSize = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomIn, ref this.camszvelocity, 0.85f);
                 }
             } else {
                 camtarget.Set(this.gameloop.rocket.position.x, this.gameloop.rocket.position.y);
 
-                float csz = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomOut, ref this.camszvelocity, 0.85f);
-                Camera.main.orthographicSize = csz;
+                Camera.main.orthographicSize = Mathf.SmoothDamp(Camera.main.orthographicSize, this.camZoomOut, ref this.camszvelocity, 0.85f);
             }
         }
         // Both zoom branches share camszvelocity, so switching targets keeps the zoom smooth.
