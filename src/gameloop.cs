@@ -413,9 +413,9 @@ public class gameloop : MonoBehaviour
                 int end_sec = (int)System.TimeSpan.FromMilliseconds(@global.gametime).TotalSeconds;
                 // Integer division truncates before CeilToInt, so this shows hundredths. Example:
                 // 65,047 ms gives seconds 65 and 47/10 = 4, displayed as "65.04".
-                int end_msec = Mathf.CeilToInt(System.TimeSpan.FromMilliseconds(@global.gametime).Milliseconds / 10);
+                int end_hundredths = Mathf.CeilToInt(System.TimeSpan.FromMilliseconds(@global.gametime).Milliseconds / 10);
 
-                intext.text = "<color=#ffffffff>" + end_sec + "</color>." + end_msec.ToString("00") + "";
+                intext.text = "<color=#ffffffff>" + end_sec + "</color>." + end_hundredths.ToString("00") + "";
             }
         }
 
@@ -622,30 +622,30 @@ public class gameloop : MonoBehaviour
 
         // The number of shares is stored locally and capped at 5. Each share reports 20 percent
         // more progress, so the fifth share reaches 100.
-        string _d = @global.readAESvalue(GPGC.achievement_social_hero+"_offline");
+        string shares = @global.readAESvalue(GPGC.achievement_social_hero+"_offline");
 
-        if (_d.Equals(string.Empty))
+        if (shares.Equals(string.Empty))
         {
-            _d = "0";
+            shares = "0";
         }
 
         // int.Parse throws if the stored value is not numeric. Only an empty value is replaced by
         // "0".
-        _d = (int.Parse(_d) + 1).ToString();
+        shares = (int.Parse(shares) + 1).ToString();
 
-        if (int.Parse(_d) > 5)
+        if (int.Parse(shares) > 5)
         {
-            _d = "5";
+            shares = "5";
         }
 
         // Progress is sent only to an authenticated local user. The capped count is written
         // locally either way, so it can be reported later.
         if(Social.localUser != null && Social.localUser.authenticated && !@global.special)
         {
-            Social.ReportProgress(GPGC.achievement_social_hero, (int.Parse(_d) * 20), @global.callback);
+            Social.ReportProgress(GPGC.achievement_social_hero, (int.Parse(shares) * 20), @global.callback);
         }
 
-        @global.writeAESvalue(GPGC.achievement_social_hero+"_offline", _d);
+        @global.writeAESvalue(GPGC.achievement_social_hero+"_offline", shares);
     }
 
     public void btnSkill_Slowing_Click()
@@ -761,8 +761,8 @@ public class gameloop : MonoBehaviour
         // The fill is the fraction of the fixed 5 second cooldown still left. Example: 2 seconds
         // remaining gives 2*100/5 = 40, then 0.4. If the 5 here is changed, the matching 5 in the
         // click handler must change too.
-        float _d = rtime * 100f / 5f;
-        this.skill_slowmotion_bg.fillAmount = (_d / 100);
+        float percent = rtime * 100f / 5f;
+        this.skill_slowmotion_bg.fillAmount = (percent / 100);
     }
 
     public void btnSkill_Turn_Click()
@@ -864,8 +864,8 @@ public class gameloop : MonoBehaviour
             this.skill_uturn_rtime = 0f;
             return;
         }
-        float _d = rtime * 100f / 5f;
-        this.skill_uturn_bg.fillAmount = (_d / 100);
+        float percent = rtime * 100f / 5f;
+        this.skill_uturn_bg.fillAmount = (percent / 100);
     }
 
     public void btnSkill_ofRocket_Click()
@@ -920,10 +920,10 @@ public class gameloop : MonoBehaviour
                     item.GetComponent<LineRenderer>().SetColors(new Color32(32, 255, 32, 255), new Color32(32, 255, 32, 255));
                 }
 
-                Sprite _spr = System.Array.Find(@global.currentsprites, item => item.name == "pp_mirrorborder");
+                Sprite mirrorsprite = System.Array.Find(@global.currentsprites, item => item.name == "pp_mirrorborder");
                 foreach (var item in GameObject.FindGameObjectsWithTag("bpoint"))
                 {
-                    item.GetComponent<SpriteRenderer>().sprite = _spr;
+                    item.GetComponent<SpriteRenderer>().sprite = mirrorsprite;
                 }
                 actiontime_ofRocket = 10f;
             }
@@ -1027,7 +1027,7 @@ public class gameloop : MonoBehaviour
         // The fill is remaining time divided by this rocket's action time. Example: 4 seconds left
         // of 8 gives 50, then 0.5. The divisor must be the value set at click time, or the ring
         // would jump.
-        float _d = rtime * 100f / actiontime_ofRocket;
-        this.skill_ofRocket_bg.fillAmount = (_d / 100);
+        float percent = rtime * 100f / actiontime_ofRocket;
+        this.skill_ofRocket_bg.fillAmount = (percent / 100);
     }
 }
