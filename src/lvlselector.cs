@@ -59,8 +59,7 @@ public class lvlselector : MonoBehaviour {
                     }
                 }
 
-                global.ttlg_level gitem = null;
-                gitem = this.global.listoflevels.Find(
+                global.ttlg_level gitem = this.global.listoflevels.Find(
                             delegate (global.ttlg_level obj) {
                                 return obj.level_id.Equals(curlvl.ID);
                             }
@@ -119,9 +118,9 @@ public class lvlselector : MonoBehaviour {
                 // The whole seconds are shown. The integer division already truncates before
                 // CeilToInt. For example, 65345 ms displays as 65.34.
                 int secs = (int)TimeSpan.FromMilliseconds(msecs).TotalSeconds;
-                int msecs1 = Mathf.CeilToInt(TimeSpan.FromMilliseconds(msecs).Milliseconds / 10);                
+                int hundredths = Mathf.CeilToInt(TimeSpan.FromMilliseconds(msecs).Milliseconds / 10);                
                 if (msecs > 0) {
-                    cmp.text = "<color=#ffffffff>" + secs.ToString() + "</color>." + msecs1.ToString("00") + string.Empty;
+                    cmp.text = "<color=#ffffffff>" + secs.ToString() + "</color>." + hundredths.ToString("00") + string.Empty;
                 } else {
                     cmp.text = string.Empty;
                 }
