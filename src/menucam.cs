@@ -195,15 +195,15 @@ public class menucam : MonoBehaviour {
 
 		// 0.1 units per second along a circle of radius 1, converted to degrees: about 5.7 degrees
 		// per second.
-		float _mt = 0.1f * Time.deltaTime * 360f / (2f * Mathf.PI);
-		transform.RotateAround(transform.position, rotaxis, _mt);
+		float _angle = 0.1f * Time.deltaTime * 360f / (2f * Mathf.PI);
+		transform.RotateAround(transform.position, rotaxis, _angle);
 
 		if (rocket != null) {
 			// Arc speed of 0.8 units per second on a circle of rocket_radius; with 1.5 this is
 			// about 30.6 degrees per second.
-			float mtRocket=0.8f * Time.deltaTime * 360f / (2f * Mathf.PI * rocket_radius);
+			float rocketAngle=0.8f * Time.deltaTime * 360f / (2f * Mathf.PI * rocket_radius);
 			// Negative angle about +Z moves the rocket clockwise around the anchor.
-			rocket.transform.RotateAround (rocket_anchor.position, rotvector, -1f*mtRocket);
+			rocket.transform.RotateAround (rocket_anchor.position, rotvector, -1f*rocketAngle);
 			newvec = rocket_anchor.position - rocket.transform.position;
 			newvec.Normalize ();
 			// Angle of the direction from the rocket to the anchor; subtracting 270 degrees turns
@@ -335,29 +335,28 @@ public class menucam : MonoBehaviour {
 		if (!global.special) {
 		Social.ReportProgress (GPGC.achievement_ready_to_battle, LvlUserPoints, global.callback);
 		}
-		string _tmp = string.Empty;
-		_tmp = global.readAESvalue (GPGC.achievement_social_hero+"_offline");
-		if (!_tmp.Equals (string.Empty)) {
+		string _progress = global.readAESvalue (GPGC.achievement_social_hero+"_offline");
+		if (!_progress.Equals (string.Empty)) {
 			if (!global.special) {
 			// The stored counter is a number of shares, 0 to 5, so 20 percent each reaches 100 at
 			// five.
-			Social.ReportProgress (GPGC.achievement_social_hero, int.Parse (_tmp) * 20, global.callback);
+			Social.ReportProgress (GPGC.achievement_social_hero, int.Parse (_progress) * 20, global.callback);
 			}
 		}
-		_tmp = global.readAESvalue (GPGC.achievement_perseverance_is_the_key_to_success+"_offline");
-		if (!_tmp.Equals (string.Empty)) {
+		_progress = global.readAESvalue (GPGC.achievement_perseverance_is_the_key_to_success+"_offline");
+		if (!_progress.Equals (string.Empty)) {
 			if (!global.special) {
-			Social.ReportProgress (GPGC.achievement_perseverance_is_the_key_to_success, int.Parse (_tmp) * 10, global.callback);
+			Social.ReportProgress (GPGC.achievement_perseverance_is_the_key_to_success, int.Parse (_progress) * 10, global.callback);
 			}
 		}
-		_tmp = global.readAESvalue (GPGC.achievement_thanks_mate+"_offline");
-		if (!_tmp.Equals (string.Empty)) {
+		_progress = global.readAESvalue (GPGC.achievement_thanks_mate+"_offline");
+		if (!_progress.Equals (string.Empty)) {
 			if (!global.special) {
-			Social.ReportProgress (GPGC.achievement_thanks_mate, int.Parse (_tmp) * 10, global.callback);
+			Social.ReportProgress (GPGC.achievement_thanks_mate, int.Parse (_progress) * 10, global.callback);
 			}
 		}
-		_tmp = global.readAESvalue (GPGC.achievement_tycoon+"_offline");
-		if (!_tmp.Equals (string.Empty)) {
+		_progress = global.readAESvalue (GPGC.achievement_tycoon+"_offline");
+		if (!_progress.Equals (string.Empty)) {
 			if (!global.special) {
 			Social.ReportProgress (GPGC.achievement_tycoon, 100, global.callback);
 			}
@@ -389,23 +388,23 @@ public class menucam : MonoBehaviour {
 		}
 		// The share counter is raised and stored even when the user is offline, and
 		// updateAchievments reports it later.
-		string _tmp = global.readAESvalue (GPGC.achievement_social_hero+"_offline");
-		if (_tmp.Equals (string.Empty)) {
-			_tmp = "0";
+		string _shares = global.readAESvalue (GPGC.achievement_social_hero+"_offline");
+		if (_shares.Equals (string.Empty)) {
+			_shares = "0";
 		}
-		_tmp = (int.Parse (_tmp) + 1).ToString ();
+		_shares = (int.Parse (_shares) + 1).ToString ();
 		// Capped at 5 because five shares already make 100 percent progress.
-		if (int.Parse (_tmp) > 5) {
-			_tmp = "5";
+		if (int.Parse (_shares) > 5) {
+			_shares = "5";
 		}
 		if (Social.localUser != null) {
 			if (Social.localUser.authenticated) {
 				if (!global.special) {
-					Social.ReportProgress (GPGC.achievement_social_hero, int.Parse (_tmp) * 20, delegate(bool _success) {
+					Social.ReportProgress (GPGC.achievement_social_hero, int.Parse (_shares) * 20, delegate(bool _success) {
 					});
 				}
 			}			
 		}
-		global.writeAESvalue (GPGC.achievement_social_hero+"_offline", _tmp);
+		global.writeAESvalue (GPGC.achievement_social_hero+"_offline", _shares);
 	}
 }
