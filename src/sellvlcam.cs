@@ -76,8 +76,7 @@ private bool wndselectrocket;
 
 		// The saved rocket type turns on the matching toggle and turns off the rest. With nothing
 		// saved, Standart is the default.
-		string crr = string.Empty;
-		crr=@global.readAESvalue("currockettype");
+		string crr=@global.readAESvalue("currockettype");
 		if (!crr.Equals (string.Empty)) {
 			if(crr.Equals(global.RocketType.Standart.ToString())){
 				GameObject.Find ("tgl_rocket_standart").GetComponent<Toggle> ().isOn = true;
@@ -162,7 +161,7 @@ private bool wndselectrocket;
 
 		GameObject.Find("gamecurrency").GetComponent<Text>().text = @global.countof_currency.ToString();
 
-		if((@global.onemsgtemplate=GameObject.Find("onemsgtemplate"))as GameObject){
+		if((@global.onemsgtemplate=GameObject.Find("onemsgtemplate"))){
 			@global.onemsgtemplate.SetActive(false);
 		}
 
@@ -209,7 +208,7 @@ private bool wndselectrocket;
 		long totalgame = 0;
 		int curgamerocket = 0;
 
-		int allrockets=0, celear = 0;
+		int allrockets=0;
 		foreach (World ss in @global.mainWorld.InnerWorldsList) {
 			double slevel = 0;
 			foreach (Level sl in ss.InnerWorldsList) {
@@ -237,7 +236,7 @@ private bool wndselectrocket;
 				}
 			}
 			// The world's own first score is set to its rocket sum before ResetScores(true) runs.
-			ss.SetScoreValue(ss.Scores.Values.ElementAt(0).ID, (double)slevel);
+			ss.SetScoreValue(ss.Scores.Values.ElementAt(0).ID, slevel);
 			ss.ResetScores(true);
 
 			// The world is marked complete only when its last level is completed.
@@ -247,7 +246,7 @@ private bool wndselectrocket;
 		GameObject.Find ("rocketcount").GetComponent<Text> ().text = "<color=#FFD800DC>" + curgamerocket + "</color>/" + allrockets;
 
 		// The score is reported only when a local user exists, is signed in, and special is false.
-		if ((Social.localUser != null) && @global.special==false) if (Social.localUser.authenticated) Social.ReportScore (totalgame, GPGC.leaderboard_score,new Action<bool>(@global.callback)); 
+		if ((Social.localUser != null) && @global.special==false) if (Social.localUser.authenticated) Social.ReportScore (totalgame, GPGC.leaderboard_score,@global.callback); 
 
 		Resources.UnloadUnusedAssets ();
 		System.GC.Collect ();
@@ -367,9 +366,9 @@ private bool wndselectrocket;
 				
 				if (hit.collider!=null && hit.collider.gameObject.tag == "lvlselector")
 				{
-					lvlselector e=hit.collider.gameObject.GetComponent<lvlselector>();
+					lvlselector selector=hit.collider.gameObject.GetComponent<lvlselector>();
 					// Every season holds 14 levels, so season 2, level 3 loads "level_17".
-					Application.LoadLevel ("level_" + ((e.season - 1) * 14 + e.level).ToString());
+					Application.LoadLevel ("level_" + ((selector.season - 1) * 14 + selector.level).ToString());
 				}
 			}
 				
