@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using Soomla.Store
-;
+using Soomla.Store;
 
 /// <summary>
 /// Shop screen controller. It copies the shared counts on global into the countnow_ fields and
@@ -45,7 +44,7 @@ public class shopcam : MonoBehaviour
 		}
 
 		//---/ Language part /---
-		Text[] labels = FindObjectsOfType<Text>()as Text[];
+		Text[] labels = FindObjectsOfType<Text>();
 		// Every Text in the scene is checked against every name. A label that matches none keeps
 		// its scene text.
 		foreach(Text label in labels){
@@ -347,14 +346,14 @@ public class shopcam : MonoBehaviour
 		//---/ Reward watch counter /---
 		if (g_global.refviewad > 0){
 			if (g_global.refviewad >= (DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond)){
-				long ms_now = g_global.refviewad-(DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond);
-				int miliseconds = TimeSpan.FromMilliseconds(ms_now).Seconds;
+				long ms_left = g_global.refviewad-(DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond);
+				int seconds = TimeSpan.FromMilliseconds(ms_left).Seconds;
 				string sectxt = string.Empty;
-				if (miliseconds < 10){
-					sectxt = "0"+miliseconds;
-				}	else sectxt = miliseconds.ToString();
+				if (seconds < 10){
+					sectxt = "0"+seconds;
+				}	else sectxt = seconds.ToString();
 
-				countdownTxt.text = TimeSpan.FromMilliseconds(ms_now).Minutes+":"+sectxt;
+				countdownTxt.text = TimeSpan.FromMilliseconds(ms_left).Minutes+":"+sectxt;
 			}else{
 				g_global.refviewad = 0;
 				GameObject.Find("freediamonds").GetComponent<CanvasGroup>().interactable = true;
