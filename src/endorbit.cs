@@ -43,12 +43,12 @@ using UnityEngine;
 		
 		public Vector2 get_vd(int angl, float length)
 		{
-			Vector2 pcenv = Vector2.zero;
+			Vector2 vd = Vector2.zero;
 			// Wraps into 0..359.
 			angl = (int)Mathf.Repeat(angl, 360);
-	    	pcenv.x = Mathf.Cos(angl * Mathf.Deg2Rad)*length;
-	    	pcenv.y = Mathf.Sin(angl * Mathf.Deg2Rad)*length;
-			return pcenv;
+	    	vd.x = Mathf.Cos(angl * Mathf.Deg2Rad)*length;
+	    	vd.y = Mathf.Sin(angl * Mathf.Deg2Rad)*length;
+			return vd;
 		}
 
 		void OnDrawGizmos()

@@ -113,7 +113,6 @@ public class motion_bypoints : MonoBehaviour {
 		Vector3 pend;
 		Vector3 smid;
 		Vector3 sdir;
-		Vector3 sarr;
 
 		Transform ptr1 = null;
 		Transform ptr2 = null;

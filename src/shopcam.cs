@@ -72,11 +72,11 @@ public class shopcam : MonoBehaviour
 		}
 		//-----
 
-		Text tmp_label = GameObject.Find("version").GetComponent<Text>();
+		Text label_version = GameObject.Find("version").GetComponent<Text>();
 		if (g_global.isalpha){ 
-			tmp_label.text = "v "+Application.version+" <color=#FFC900B9>beta</color>";
+			label_version.text = "v "+Application.version+" <color=#FFC900B9>beta</color>";
 		}else{
-			tmp_label.text = "v "+Application.version;
+			label_version.text = "v "+Application.version;
 		}
 
 		// "rewardvideotime" holds the end of the reward-video cooldown in milliseconds, taken from
